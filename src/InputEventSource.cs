@@ -1,0 +1,50 @@
+using System;
+using System.Xml.Serialization;
+using UnityEngine;
+
+[Serializable]
+public class InputEventSource : IEvaluable
+{
+
+    [SerializeField]
+    private string input;
+
+    private InputDevice.InputData inputData;
+    private InputPin inputPin;
+
+    [SerializeField]
+    private float value = 1;
+
+    [XmlAttribute("input")]
+    public string Input
+    {
+        get { return input; }
+        set { input = value; }
+    }
+    
+    [XmlAttribute("value")]
+    public float Value
+    {
+        get { return value; }
+        set { this.value = value; }
+    }
+
+    public void Load()
+    {
+        if (!String.IsNullOrEmpty(input))
+        {
+            inputData = InputDevice.ParseInput(input);
+            inputPin = InputDeviceManager.GetPin(inputData);
+            if (inputPin == null)
+            {
+                Debug.LogWarning("Null input pin. Pin not found: '" + input + "'");
+            }
+        }
+    }
+    
+    public bool Evaluate()
+    {
+        // Compares to the configured value, 1 by default; inputPin must have been found in Load.
+        return Mathf.Approximately(inputPin.Value, value);
+    }
+}

@@ -1,0 +1,144 @@
+using UnityEngine;
+using System.Linq;
+
+/// <summary>
+/// a texturepackeratlas as an editor property
+/// </summary>
+[System.Serializable]
+public class TexturePackerAtlas {
+
+    // the name of the atlas
+    [SerializeField]
+    public string name;
+
+    // is the atlas active?
+    [SerializeField]
+    public bool enabled;
+
+    // the imagine format of the atlas (this remains static when it's imported in unity)
+    [SerializeField]
+    public int format;
+
+    // they dimensions are read from the xml definition when the user asks for them.
+    // this is added to the collection.
+    [SerializeField]
+    public int width;
+
+    [SerializeField]
+    public int height;
+
+    [SerializeField]
+    public int maxWidth;
+
+    [SerializeField]
+    public int maxHeight;
+
+    // where is the texturepacker output?
+    [SerializeField]
+    public string sourcePath;
+
+    // where do we want to copy the texturepacker output?
+    [SerializeField]
+    public string destPath;
+
+    // is the atlas new?
+    [SerializeField]
+    public bool isNew;
+
+    /// <summary>
+    /// handled the sourcePath in a slightly strange way so that it gets the DataPath (absolute path) and appends the relative path to it.
+    /// </summary>
+    /// <returns>returns the asbolute or relative path to the source texture file</returns>
+    public string GetSourcePath(bool relative = false) {
+        string a = sourcePath;
+        // Paths without "Assets" pass through unchanged except for the trailing slash.
+        if (a.IndexOf("Assets") != -1) {
+            
+            // For "C:/Proj/Assets/Art", i points just past "Assets", so Substring(i) is "/Art" and
+            // the absolute result becomes dataPath + "//Art/".
+            int i = a.IndexOf("Assets") + "Assets".Length;
+            
+            if(i <= a.Length){
+
+                // should we return the absolute path? or the relative path?
+                if (relative) {
+                    // The relative form keeps everything from "Assets" on, for example
+                    // "Assets/Art", which becomes "Assets/Art/".
+                    a = a.Substring(a.IndexOf("Assets"));
+                }else{
+                    a = Application.dataPath +"/"+ a.Substring(i);
+                }
+
+            }
+        }
+        // An empty sourcePath makes a[a.Length-1] throw; any non-empty path ends with exactly one
+        // added slash.
+        if (a[a.Length-1].CompareTo('/') != 0) a += "/";
+        return a;
+    }
+
+    /// <summary>
+    /// handled the destPath in a slightly strange way so that it gets the DataPath (absolute path) and appends the relative path to it.
+    /// </summary>
+    /// <returns></returns>
+    public string GetDestPath(bool relative = false) {
+        string a = destPath;
+        if (a.IndexOf("Assets") != -1) {
+
+            // Same rule as GetSourcePath: the part after the first "Assets" is appended to
+            // dataPath.
+            int i = a.IndexOf("Assets") + "Assets".Length;
+
+            if (i <= a.Length) {
+
+                // should we return the absolute path? or the relative path?
+                if (relative)
+                {
+                    a = a.Substring(a.IndexOf("Assets"));
+                }
+                else
+                {
+                    a = Application.dataPath + "/" + a.Substring(i);
+                }
+
+            }
+        }
+        // An empty destPath throws here as well.
+        if (a[a.Length - 1].CompareTo('/') != 0) a += "/";
+        return a;
+    }
+
+    /// <summary>
+    /// get the name of the texture
+    /// </summary>
+    /// <returns></returns>
+    public string GetTextureFileName() {
+        // All four file names derive from name, so renaming an atlas changes every expected file.
+        return name + ".png";
+    }
+
+    /// <summary>
+    /// get the name of the definition file
+    /// </summary>
+    /// <returns></returns>
+    public string GetDefinitionFileName() {
+        return name + ".txt";
+    }
+
+    /// <summary>
+    /// get the name of the material
+    /// </summary>
+    /// <returns></returns>
+    public string GetMaterialFileName() {
+        return name + ".mat";
+    }
+
+    /// <summary>
+    /// get the name of the prefab
+    /// </summary>
+    /// <returns></returns>
+    public string GetPrefabFileName() {
+        return name + ".prefab";
+    }
+
+}
