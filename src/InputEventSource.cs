@@ -29,7 +29,7 @@ public class InputEventSource : IEvaluable
         set { this.value = value; }
     }
 
-    public void Load()
+    public override void Load()
     {
         if (!String.IsNullOrEmpty(input))
         {
@@ -42,7 +42,7 @@ public class InputEventSource : IEvaluable
         }
     }
     
-    public bool Evaluate()
+    public override bool Evaluate()
     {
         // Compares to the configured value, 1 by default; inputPin must have been found in Load.
         return Mathf.Approximately(inputPin.Value, value);

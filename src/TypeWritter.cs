@@ -50,10 +50,9 @@ public class TypeWritter : MonoBehaviour {
         if (OnUpdateText != null)
             OnUpdateText(this, currentSubString);
 
-        // Complete fires when currentChar reaches repeatTimes, which equals the text length; the
-        // last character is at length - 1, so it is reached only if the timer ticks once more than
-        // that.
-        if(currentChar == timer.repeatTimes)
+        // Complete fires on the last character, at index repeatTimes - 1 (repeatTimes is the text
+        // length).
+        if(currentChar == timer.repeatTimes - 1)
             if (OnComplete != null)
                 OnComplete(this);
 
