@@ -101,6 +101,8 @@ public class TakTakGame : Game<TakTakStage, TakTakLevel>
         // Lock states follow the new game-wide total, so the tiles hear of what unlocked.
         Stages.ForEach(s => s.Init());
 
+        // The level is over: Escape now means Back, not pause.
+        InterfaceManager.Instance.Pause.IsEnabled = false;
         var ui = InterfaceManager.Instance.Game;
         ui.ShowBackButton();
         ui.OnFeedbackHidden += UIGame_OnFeedbackHidden;

@@ -128,6 +128,18 @@ public class GameJobTests : EngineTest
     }
 
     [Fact]
+    public void OnPhonesTheSharedPageIsTheStoreOne()
+    {
+        Application.SetPlatform(RuntimePlatform.Android);
+        Start();
+        Assert.Equal("http://localhost/android", SocialManager.productWebPage);
+        Engine.Reset();
+        Application.SetPlatform(RuntimePlatform.IPhonePlayer);
+        Start();
+        Assert.Equal("http://localhost/ios", SocialManager.productWebPage);
+    }
+
+    [Fact]
     public void WrongAndEarlyHitsScoreNothingAndTheBetterPointsAreKept()
     {
         Start(3);

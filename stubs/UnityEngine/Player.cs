@@ -140,9 +140,13 @@ namespace UnityEngine
                         if (!Enum.TryParse(name.Trim(), true, out key) || !Enum.IsDefined(typeof(KeyCode), key)) goto default;
                         keys.Add(key);
                     }
+                    // Released one a frame, last first, as fingers let go of Ctrl+R.
                     keys.ForEach(k => Input.SetKey(k, true));
-                    Frames(Engine.FrameTime);
-                    keys.ForEach(k => Input.SetKey(k, false));
+                    for (int i = keys.Count - 1; i >= 0; i--)
+                    {
+                        Frames(Engine.FrameTime);
+                        Input.SetKey(keys[i], false);
+                    }
                     break;
                 default:
                     Output.WriteLine(Usage);
