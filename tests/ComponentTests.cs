@@ -46,7 +46,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C1_Timer_ticks_pauses_resumes_and_completes_on_its_repeat_count()
+    public void C1_TimerTicksPausesResumesAndCompletesOnItsRepeatCount()
     {
         var t = Add<Timer>();
         var log = new List<string>();
@@ -67,7 +67,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void Timer_ends_on_its_repeat_count_before_its_end_time_and_snaps_to_the_end_time_after_its_delay()
+    public void TimerEndsOnItsRepeatCountBeforeItsEndTimeAndSnapsToTheEndTimeAfterItsDelay()
     {
         var a = Add<Timer>();
         var b = Add<Timer>();
@@ -86,7 +86,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C2_Countdown_counts_down_to_its_end_time_and_completes()
+    public void C2_CountdownCountsDownToItsEndTimeAndCompletes()
     {
         var c = Add<Countdown>();
         c.startTime = 3; c.endTime = 0.5f;
@@ -102,7 +102,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C3_Clock_runs_turns_its_hands_and_fires_then_drops_its_actions()
+    public void C3_ClockRunsTurnsItsHandsAndFiresThenDropsItsActions()
     {
         var c = Add<Clock>();
         var fired = new List<string>();
@@ -131,7 +131,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void Clock_rolls_over_at_midnight_and_fires_an_action_then_removes_it()
+    public void ClockRollsOverAtMidnightAndFiresAnActionThenRemovesIt()
     {
         var c = Add<Clock>();
         var log = new List<string>();
@@ -149,7 +149,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C4_Analogue_and_digital_clocks_show_their_clock()
+    public void C4_AnalogueAndDigitalClocksShowTheirClock()
     {
         var go = new GameObject("clock");
         go.SetActive(false);
@@ -170,7 +170,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C5_NGUITimer_and_NGUICountdown_write_their_time_on_their_label()
+    public void C5_NGUITimerAndNGUICountdownWriteTheirTimeOnTheirLabel()
     {
         var timer = Add<Timer>();
         var countdown = Add<Countdown>();
@@ -190,7 +190,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C6_TypeWritter_types_a_character_a_tick_and_reports_completion()
+    public void C6_TypeWritterTypesACharacterATickAndReportsCompletion()
     {
         var w = Add<TypeWritter>();
         var texts = new List<string>();
@@ -205,7 +205,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C7_GameObjectPool_parents_resets_and_recycles_its_copies()
+    public void C7_GameObjectPoolParentsResetsAndRecyclesItsCopies()
     {
         var parent = new GameObject("parent");
         parent.layer = 5;
@@ -227,7 +227,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void Pools_grow_when_empty_and_switch_what_they_hold_on_and_off()
+    public void PoolsGrowWhenEmptyAndSwitchWhatTheyHoldOnAndOff()
     {
         IPool<Timer> timers = new MonoBehaviourPool<Timer>(new GameObject("host"), 1);
         var a = timers.Get();
@@ -244,7 +244,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C10_ObjectXMLSerializer_saves_a_document_and_loads_it_from_a_stream()
+    public void C10_ObjectXMLSerializerSavesADocumentAndLoadsItFromAStream()
     {
         var path = Path.GetTempFileName();
         ObjectXMLSerializer<Sample>.Save(new Sample { name = "n", values = new[] { 1, 2 } }, path, ObjectXMLSerializer<Sample>.SerializedFormat.Document);
@@ -256,7 +256,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void Both_serializers_save_and_load_both_formats()
+    public void BothSerializersSaveAndLoadBothFormats()
     {
         foreach (var binary in new[] { true, false })
         {
@@ -270,7 +270,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C11_Downloads_hand_on_a_document_from_a_loopback_url_and_a_texture_from_a_file()
+    public void C11_DownloadsHandOnADocumentFromALoopbackUrlAndATextureFromAFile()
     {
         var server = new TcpListener(IPAddress.Loopback, 0);
         server.Start();
@@ -301,7 +301,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void A_download_of_a_missing_file_logs_its_error_and_completes_nothing()
+    public void ADownloadOfAMissingFileLogsItsErrorAndCompletesNothing()
     {
         var error = Console.Error;
         var log = new StringWriter();
@@ -321,7 +321,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C12_Range_maps_limits_and_loops_values_with_inertia()
+    public void C12_RangeMapsLimitsAndLoopsValuesWithInertia()
     {
         var r = new Range(0, 10);
         Assert.Equal((2.5f, 0.5f), (r.Lerp(0.25f), r.InverseLerp(5)));
@@ -338,7 +338,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void Disjoint_ranges_have_an_empty_intersection_and_no_similarity()
+    public void DisjointRangesHaveAnEmptyIntersectionAndNoSimilarity()
     {
         var r = new Range(0, 1);
         var i = r.Intersection(new Range(2, 3));
@@ -347,13 +347,13 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C13_PluralFormatProvider_picks_the_singular_only_for_one()
+    public void C13_PluralFormatProviderPicksTheSingularOnlyForOne()
     {
         Assert.Equal("1 star, 2 stars, 0 stars", string.Format(new PluralFormatProvider(), "{0:star;stars}, {1:star;stars}, {2:star;stars}", 1, 2, 0));
     }
 
     [Fact]
-    public void C15_Showable_fades_in_and_out_and_switches_its_collider()
+    public void C15_ShowableFadesInAndOutAndSwitchesItsCollider()
     {
         var s = Add<Showable>();
         var c = s.gameObject.AddComponent<BoxCollider>();
@@ -382,7 +382,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C16_NGUIBillboard_shows_over_its_target_and_hides_when_it_leaves_the_screen()
+    public void C16_NGUIBillboardShowsOverItsTargetAndHidesWhenItLeavesTheScreen()
     {
         var b = Billboard();
         bool? seen = null;
@@ -395,7 +395,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void NGUIBillboard_hides_when_blocked_or_out_of_range_and_scales_with_distance()
+    public void NGUIBillboardHidesWhenBlockedOrOutOfRangeAndScalesWithDistance()
     {
         var b = Billboard();
         var wall = Add<BoxCollider>("wall");
@@ -435,7 +435,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C17_NGUICursor_drags_a_sprite_copy_and_reports_a_drop_on_a_collider()
+    public void C17_NGUICursorDragsASpriteCopyAndReportsADropOnACollider()
     {
         var (s, cursor) = Draggable();
         Add<BoxCollider>("slot").transform.position = new Vector3(0, 0, 10);
@@ -449,7 +449,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void NGUICursor_reports_a_drop_on_nothing_and_ignores_a_second_drag()
+    public void NGUICursorReportsADropOnNothingAndIgnoresASecondDrag()
     {
         var (s, cursor) = Draggable();
         NGUICursor.Set(s.gameObject, s);
@@ -462,7 +462,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C18_NGUIEventProxy_forwards_what_it_is_set_to_and_raises_its_events()
+    public void C18_NGUIEventProxyForwardsWhatItIsSetToAndRaisesItsEvents()
     {
         var p = Add<NGUIEventProxy>();
         p.gameObject.AddComponent<BoxCollider>();
@@ -478,7 +478,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C19_MovieClip_animation_property_and_pixel_perfect_correction_drive_their_widgets()
+    public void C19_MovieClipAnimationPropertyAndPixelPerfectCorrectionDriveTheirWidgets()
     {
         var go = new GameObject("clip");
         go.SetActive(false);
@@ -502,7 +502,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C20_StretchCollider_and_StretchLabelLineWidth_fit_the_screen()
+    public void C20_StretchColliderAndStretchLabelLineWidthFitTheScreen()
     {
         var root = Add<UIRoot>("root");
         var go = new GameObject("stretch");
@@ -521,7 +521,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C21_A_label_shrinks_to_fit_its_longest_word_and_an_atlas_finds_its_sprites()
+    public void C21_ALabelShrinksToFitItsLongestWordAndAnAtlasFindsItsSprites()
     {
         var l = Add<UILabel>();
         l.bitmapFont = Add<UIFont>();
@@ -537,7 +537,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C22_ActivateOnAwake_sets_its_targets_active_state_on_awake()
+    public void C22_ActivateOnAwakeSetsItsTargetsActiveStateOnAwake()
     {
         var a = new GameObject("a");
         a.SetActive(false);
@@ -549,7 +549,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C23_LevelLoader_reports_init_progress_and_completion_once()
+    public void C23_LevelLoaderReportsInitProgressAndCompletionOnce()
     {
         var l = LevelLoader.Instance;
         var log = new List<string>();
@@ -566,7 +566,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C24_TexturePackerAtlas_paths_and_names_and_the_collection_clean_up()
+    public void C24_TexturePackerAtlasPathsAndNamesAndTheCollectionCleanUp()
     {
         var a = new TexturePackerAtlas { name = "ui", sourcePath = "/p/Assets/Art", destPath = "Assets/Out/" };
         Assert.Equal(("Assets/Art/", Application.dataPath + "//Art/", "Assets/Out/"), (a.GetSourcePath(true), a.GetSourcePath(), a.GetDestPath(true)));
@@ -581,7 +581,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C25_An_effect_controller_tweens_its_setting_and_reports_where_it_runs()
+    public void C25_AnEffectControllerTweensItsSettingAndReportsWhereItRuns()
     {
         var bloom = Add<Bloom>();
         var c = Add<BloomEffectController>();
@@ -610,7 +610,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void Each_effect_controller_maps_its_amount_to_its_own_setting()
+    public void EachEffectControllerMapsItsAmountToItsOwnSetting()
     {
         Assert.Equal(new[] { 0.5f, 0.5f, 0.5f, 0.5f, 0.5f }, new[] {
             Applied<ColorCorrectionEffectController, ColorCorrectionCurves>("colorCorrection", "saturation"),

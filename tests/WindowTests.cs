@@ -24,7 +24,7 @@ public class WindowTests : EngineTest
     }
 
     [Fact]
-    public void C14_A_window_group_animates_its_windows_in_and_out()
+    public void C14_AWindowGroupAnimatesItsWindowsInAndOut()
     {
         var a = Window("a");
         var b = Window("b");
@@ -43,7 +43,7 @@ public class WindowTests : EngineTest
     }
 
     [Fact]
-    public void A_window_raises_each_event_before_its_trigger_in_show_then_hide_order()
+    public void AWindowRaisesEachEventBeforeItsTriggerInShowThenHideOrder()
     {
         var w = Window("w");
         var probe = new GameObject("probe").AddComponent<Probe>();
@@ -71,7 +71,7 @@ public class WindowTests : EngineTest
     }
 
     [Fact]
-    public void Colliders_are_off_while_a_window_animates_then_on_only_over_visible_widgets()
+    public void CollidersAreOffWhileAWindowAnimatesThenOnOnlyOverVisibleWidgets()
     {
         var w = Window("w");
         var shown = w.GetComponentInChildren<BoxCollider>();
@@ -90,7 +90,7 @@ public class WindowTests : EngineTest
     }
 
     [Fact]
-    public void A_show_that_overtakes_a_hide_leaves_the_window_shown()
+    public void AShowThatOvertakesAHideLeavesTheWindowShown()
     {
         var w = Window("w");
         bool hidden = false;
@@ -107,7 +107,7 @@ public class WindowTests : EngineTest
     }
 
     [Fact]
-    public void A_listener_shows_and_hides_its_windows_and_objects_with_its_window()
+    public void AListenerShowsAndHidesItsWindowsAndObjectsWithItsWindow()
     {
         var main = Window("main", true);
         var other = Window("other");

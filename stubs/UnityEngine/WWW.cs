@@ -29,7 +29,6 @@ namespace UnityEngine
         public ThreadPriority threadPriority { get; set; } = ThreadPriority.Normal;
         // Frames here are not real time: asking waits (up to 5 s) for the data to land, so a run takes the same frames each time.
         public bool isDone => Task.WaitAny(new Task[] { task }, 5000) >= 0;
-        public bool keepWaiting => !isDone;
         public float progress => isDone ? 1f : 0f;
         public string error => !isDone || task.IsCompletedSuccessfully ? null : task.Exception?.GetBaseException().Message ?? "Aborted";
         public byte[] bytes => isDone && task.IsCompletedSuccessfully ? task.Result : new byte[0];
