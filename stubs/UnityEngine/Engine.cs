@@ -90,7 +90,6 @@ namespace UnityEngine
             behaviours.Clear();
             invokes.Clear();
             routines.Clear();
-            pending.Clear();
             Time.Reset();
             Input.Reset();
             OnReset?.Invoke();
