@@ -88,7 +88,7 @@ public class Level : Lockable {
 		}
 		
 		if (autoSave)
-			Save(stageIndex, count);
+			Save(stageIndex, earnedPoints);
 	}
 
 	public virtual void Save(int stageIndex, int points, bool autoSave = true) {

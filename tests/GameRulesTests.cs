@@ -93,8 +93,10 @@ public class GameRulesTests : EngineTest
         Assert.Null(game.GetNextLevel(ref a, ref b, ref c));
         Assert.True(game.IsFirstLevel(0, 0) && !game.IsFirstLevel(1, 0) && game.IsLastLevel(1, 1) && !game.IsLastLevel(0, 1));
 
-        // Level indices repeat across stages; the saved points do not mix.
-        s1.GetLevel(0).SetPoints(1, 3);
+        // Level indices repeat across stages; the saved points do not mix. More than the maximum
+        // is saved as the maximum.
+        s1.GetLevel(0).SetPoints(1, 5);
+        Assert.Equal(3, PlayerPrefs.GetInt("stage_1_level_0_points"));
         Engine.Reset();
         Build();
         Assert.Equal(new[] { 1, 1, 3, 0 }, game.Stages.SelectMany(s => s.Levels).Select(l => l.EarnedPoints));
