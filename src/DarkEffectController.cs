@@ -6,13 +6,15 @@ using Holoville.HOTween.Plugins.Core;
 public class DarkEffectController : ImageEffectController {
 	[SerializeField]
 	private UITexture tex;
+	private bool isEnabled;
 	
 	public override bool IsEnabled {
 		get {
-			return base.IsEnabled;
+			return isEnabled;
 		}
 		set {
-			// The setter gives the overlay its colour, but the getter always returns true.
+			// The overlay starts black when enabled and white when not.
+			isEnabled = value;
 			tex.color = value ? Color.black : Color.white;
 		}
 	}

@@ -60,8 +60,8 @@ public class ImageDialogView : UIAnimatedWindow {
 	}
 
 	private void Update() {
-        // Escape acts as Back even while the dialog is hidden, since this object keeps updating.
-        if (Input.GetKeyUp(KeyCode.Escape))
+        // Escape acts as Back only while the dialog is shown, though this object may keep updating.
+        if (IsVisible && Input.GetKeyUp(KeyCode.Escape))
             BackClicked(null);
 	}
 	

@@ -44,7 +44,7 @@ public class InputEventSource : IEvaluable
     
     public override bool Evaluate()
     {
-        // Compares to the configured value, 1 by default; inputPin must have been found in Load.
-        return Mathf.Approximately(inputPin.Value, value);
+        // Compares to the configured value, 1 by default; with no pin found in Load it is never true.
+        return inputPin != null && Mathf.Approximately(inputPin.Value, value);
     }
 }

@@ -78,6 +78,11 @@ public class NGUIBillboard : MonoBehaviour
 			// A 0.1 s polling period keeps raycasts off the per-frame path.
 			InvokeRepeating("CheckVisibility", 0.001f, 0.1f);
 		}
+		else
+		{
+			// OnDisable hid everything; with checks off it is all shown again.
+			OnVisibilityChange(true);
+		}
 	}
 
 	private void OnDisable()

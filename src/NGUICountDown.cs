@@ -22,6 +22,11 @@ public class NGUICountdown : MonoBehaviour
 		countdown.OnTimer += countdown_OnTimer;
 	}
 
+	private void OnDestroy()
+	{
+		countdown.OnTimer -= countdown_OnTimer;
+	}
+
 	private void countdown_OnTimer(TimerBase sender)
 	{
 		// With decimalPlaces 2, 9.456 is shown as "9.46".

@@ -32,6 +32,8 @@ public class NGUICursor : MonoBehaviour
 
 	private int mAnimTime;
 
+	private bool mReleased;
+
 	private void Awake()
 	{
 		// Only one live instance is supported; the last one awakened wins, and every static call
@@ -59,8 +61,8 @@ public class NGUICursor : MonoBehaviour
 
 	private void Update()
 	{
-		// A null atlas means no drag is in progress.
-		if (!(mSprite.atlas != null))
+		// A null atlas means no drag is in progress; once released, the cursor moves back on its own.
+		if (!(mSprite.atlas != null) || mReleased)
 		{
 			return;
 		}
@@ -91,6 +93,7 @@ public class NGUICursor : MonoBehaviour
 	private void Stop()
 	{
 		bool flag;
+		mReleased = true;
 		// -1 means "all layers", so the mask overload is skipped.
 		if (mInstance.mLayerMask != -1)
 		{
@@ -155,6 +158,7 @@ public class NGUICursor : MonoBehaviour
 		mInstance.mSprite.atlas = null;
 		mInstance.mSprite.spriteName = null;
 		mInstance.mSprite.enabled = false;
+		mInstance.mReleased = false;
 	}
 
 	/// <summary>

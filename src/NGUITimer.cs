@@ -19,6 +19,11 @@ public class NGUITimer : MonoBehaviour
         timer.OnTimer += timer_OnTimer;
     }
 
+    private void OnDestroy()
+    {
+        timer.OnTimer -= timer_OnTimer;
+    }
+
     private void timer_OnTimer(TimerBase sender)
     {
         // The "F" format rounds to decimalPlaces digits, so 3.456 with 2 places shows "3.46".

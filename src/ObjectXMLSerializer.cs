@@ -56,6 +56,7 @@ public static class ObjectXMLSerializer<T> where T : class
         using (FileStream fileStream = new FileStream(path, FileMode.OpenOrCreate))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
+            binaryFormatter.Binder = new ObjectXMLSerializerNoTemplates.TypeBinder(typeof(T));
             objectResult = binaryFormatter.Deserialize(fileStream) as T;
         }
         return objectResult;

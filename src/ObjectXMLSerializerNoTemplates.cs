@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
 using System.Xml;
@@ -58,6 +61,7 @@ public static class ObjectXMLSerializerNoTemplates
         using (FileStream fileStream = new FileStream(path, FileMode.OpenOrCreate))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
+            binaryFormatter.Binder = new TypeBinder(currentType);
             objectResult = binaryFormatter.Deserialize(fileStream);
         }
         return objectResult;
@@ -138,6 +142,44 @@ public static class ObjectXMLSerializerNoTemplates
             default:
                 SaveToDocumentFormat(serializableObject, path);
                 break;
+        }
+    }
+
+    /// <summary>
+    /// Lets a binary file make only the given type and the types its fields hold.
+    /// </summary>
+    public class TypeBinder : SerializationBinder
+    {
+        private readonly Type type;
+
+        public TypeBinder(Type type)
+        {
+            this.type = type;
+        }
+
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type found = Type.GetType(typeName + ", " + assemblyName);
+            if (found == null || !Holds(type, found, new HashSet<Type>()))
+                throw new SerializationException("Type not expected in " + type.Name + " data: " + typeName);
+            return found;
+        }
+
+        private static bool Holds(Type declared, Type found, HashSet<Type> seen)
+        {
+            if (declared == found)
+                return true;
+            if (!seen.Add(declared))
+                return false;
+            if (declared.HasElementType && Holds(declared.GetElementType(), found, seen))
+                return true;
+            foreach (Type argument in declared.GetGenericArguments())
+                if (Holds(argument, found, seen))
+                    return true;
+            foreach (FieldInfo field in declared.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if (Holds(field.FieldType, found, seen))
+                    return true;
+            return false;
         }
     }
 

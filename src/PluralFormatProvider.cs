@@ -31,6 +31,9 @@ public class PluralFormatProvider : IFormatProvider, ICustomFormatter
 	/// <param name="formatProvider">Format provider.</param>
 	public string Format(string format, object arg, IFormatProvider formatProvider)
 	{
+		// Other placeholders and arguments are formatted as usual.
+		if (format == null || !(arg is int))
+			return arg is IFormattable ? ((IFormattable)arg).ToString(format, null) : Convert.ToString(arg);
 		var formatStrings = format.Split(';');
 		var value = (int) arg;
 		var formatIndex = value == 1 ? 0 : 1;

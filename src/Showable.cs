@@ -23,8 +23,7 @@ public class Showable : MonoBehaviour {
         if (fast) {
             GetComponentsInChildren<UIWidget>(true).ToList().ForEach(w => w.alpha = 1f);
         } else {
-            // A one-second tween per widget; a Hide during the tween leaves it running on the now
-            // inactive object.
+            // A one-second tween per widget; a Hide during the tween stops it.
             GetComponentsInChildren<UIWidget>(true).ToList().ForEach(w => HOTween.To(w, 1f, new TweenParms()
                                                                                                  .Prop("alpha", 1))
                                                                                                  );
@@ -35,7 +34,7 @@ public class Showable : MonoBehaviour {
         collider.enabled = false;
 
         // Alpha is zeroed before deactivating so the next slow Show fades from zero.
-        GetComponentsInChildren<UIWidget>(true).ToList().ForEach(w => w.alpha = 0f);
+        GetComponentsInChildren<UIWidget>(true).ToList().ForEach(w => { HOTween.Kill(w); w.alpha = 0f; });
 
         gameObject.SetActive(false);
 	}

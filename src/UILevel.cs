@@ -15,8 +15,11 @@ public abstract class UILevel<T> : MonoBehaviour where T : Level {
 			return data;
 		}
 		set {
-			// Assigning subscribes again each time, so setting Data twice on a pooled tile leaves
-			// both levels' handlers attached.
+			// A pooled tile stops hearing the level it showed before.
+			if (data != null) {
+				data.OnStateChanged -= OnStateChanged;
+				data.OnPointsChange -= OnPointsChange;
+			}
 			data = value;
 			Init();
 		}

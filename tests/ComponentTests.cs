@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -187,6 +188,11 @@ public class ComponentTests : EngineTest
         Engine.Run(1.1f);
         Assert.Equal("1.0", a.GetComponent<UILabel>().text);
         Assert.Equal("9", b.GetComponent<UILabel>().text);
+        // Once destroyed, they no longer write on the labels that outlive them.
+        UnityEngine.Object.Destroy(a.GetComponent<NGUITimer>());
+        UnityEngine.Object.Destroy(b.GetComponent<NGUICountdown>());
+        Engine.Run(1.1f);
+        Assert.Equal(("1.0", "9"), (a.GetComponent<UILabel>().text, b.GetComponent<UILabel>().text));
     }
 
     [Fact]
@@ -267,6 +273,11 @@ public class ComponentTests : EngineTest
             ObjectXMLSerializerNoTemplates.Save(new Sample { name = "b" }, path, typeof(Sample), format);
             Assert.Equal("b", ((Sample)ObjectXMLSerializerNoTemplates.Load(path, typeof(Sample), format)).name);
         }
+        // A binary file that holds another type is refused before any of it is made.
+        var other = Path.GetTempFileName();
+        ObjectXMLSerializer<List<string>>.Save(new List<string> { "x" }, other);
+        Assert.Throws<SerializationException>(() => ObjectXMLSerializer<Sample>.Load(other));
+        Assert.Throws<SerializationException>(() => ObjectXMLSerializerNoTemplates.Load(other, typeof(Sample), ObjectXMLSerializerNoTemplates.SerializedFormat.Binary));
     }
 
     [Fact]
@@ -350,6 +361,7 @@ public class ComponentTests : EngineTest
     public void C13_PluralFormatProviderPicksTheSingularOnlyForOne()
     {
         Assert.Equal("1 star, 2 stars, 0 stars", string.Format(new PluralFormatProvider(), "{0:star;stars}, {1:star;stars}, {2:star;stars}", 1, 2, 0));
+        Assert.Equal("Ann 7: 2 stars", string.Format(new PluralFormatProvider(), "{0} {1}: {2:star;stars}", "Ann", 7, 2));
     }
 
     [Fact]
@@ -412,6 +424,11 @@ public class ComponentTests : EngineTest
         Engine.Run(0.2f);
         Assert.True(b.Visible);
         Assert.Equal(10f / 19f, b.transform.localScale.x, 3);
+        // With checks off, it shows again when it is enabled again.
+        b.checkVisibility = false;
+        b.gameObject.SetActive(false);
+        b.gameObject.SetActive(true);
+        Assert.True(b.Visible && b.GetComponent<UISprite>().enabled);
     }
 
     static (UISprite, UISprite) Draggable()
@@ -452,13 +469,17 @@ public class ComponentTests : EngineTest
     public void NGUICursorReportsADropOnNothingAndIgnoresASecondDrag()
     {
         var (s, cursor) = Draggable();
-        NGUICursor.Set(s.gameObject, s);
+        NGUICursor.Set(s.gameObject, s, false, 1);
         var other = Add<UISprite>("other");
         other.spriteName = "rock";
         NGUICursor.Set(other.gameObject, other);
         Assert.Equal("gem", cursor.spriteName);
         Release();
+        // A release while the cursor moves back reports nothing more.
+        Release();
+        Engine.Run(1);
         Assert.Equal(new[] { "no hit" }, Probe.Log);
+        Assert.Null(cursor.atlas);
     }
 
     [Fact]

@@ -152,6 +152,18 @@ public class GameJobTests : EngineTest
     }
 
     [Fact]
+    public void AReusedLevelTileFollowsOnlyTheLevelItShows()
+    {
+        Start(2);
+        Type("click UI/Intro/Play", "click UI/Dialog/Close", "click UI/StageSelector/Grid/02 - Stage", "click UI/Dialog/Close", "key Escape");
+        Type("click UI/StageSelector/Grid/01 - Stage", "click UI/LevelSelector/Grid/01 - Level", "wait 2");
+        // Two stars keep the second stage's level 2 locked; its old tile, now showing this level, stays open.
+        Hits("click UI/Drums/Left", "click UI/Drums/Middle");
+        Assert.True(OnScreen("UI/Feedback/Stars sprite Feedback/feedback_2"));
+        Assert.False(Player.Find("UI/LevelSelector/Grid/01 - Level/Lock").activeSelf);
+    }
+
+    [Fact]
     public void G4_AThreeStarLevelOpensOnItsPaintingWithPlayAndBack()
     {
         Start(3);

@@ -188,7 +188,8 @@ public class InputTests : EngineTest
     public void ListenersHearEachFrameUntilRemovedAndUnknownNamesOnlyWarn()
     {
         var input = Manager();
-        input.Load(Encoding.UTF8.GetBytes(Keys));
+        // An event whose input has no pin comes first: it never fires and the others still update.
+        input.Load(Encoding.UTF8.GetBytes(Keys.Replace("<events>", "<events><event name='ghost'><event_source input='Keyboard.Nothing'/></event>")));
         var heard = "";
         Action onOr = () => heard += "or ";
         Action<float> onAxis = v => heard += Math.Round(v / Time.deltaTime, 3) + " ";
@@ -202,5 +203,6 @@ public class InputTests : EngineTest
         input.RemoveAxisListener("x", onAxis);
         Frame(KeyCode.B);
         Assert.Equal("0.1 or 0 ", heard);
+        Assert.False(input.CheckEvent("ghost"));
     }
 }

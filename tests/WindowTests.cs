@@ -107,6 +107,30 @@ public class WindowTests : EngineTest
     }
 
     [Fact]
+    public void EscapeGoesHomeFromTheImageDialogOnlyWhileItIsShown()
+    {
+        var go = new GameObject("dialog");
+        go.SetActive(false);
+        var d = go.AddComponent<ImageDialogView>();
+        Set(d, "backButton", Add<Showable>("back"));
+        Set(d, "playButton", Add<Showable>("play"));
+        d.DisableOnHidden = false;
+        go.SetActive(true);
+        var homes = 0;
+        d.OnHomeClicked += () => homes++;
+        foreach (var show in new[] { true, false })
+        {
+            if (show) d.Show(); else d.Hide();
+            Engine.Run(0.4f);
+            Input.SetKey(KeyCode.Escape, true);
+            Engine.Frame();
+            Input.SetKey(KeyCode.Escape, false);
+            Engine.Frame();
+        }
+        Assert.Equal(1, homes);
+    }
+
+    [Fact]
     public void AListenerShowsAndHidesItsWindowsAndObjectsWithItsWindow()
     {
         var main = Window("main", true);

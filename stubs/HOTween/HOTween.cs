@@ -69,6 +69,11 @@ namespace Holoville.HOTween
             tweens.Add(t);
         }
 
+        public static void Kill(object target)
+        {
+            tweens.RemoveAll(t => t.target == target);
+        }
+
         private static void Clear()
         {
             tweens.Clear();
