@@ -34,9 +34,11 @@ public class Countdown : TimerBase {
     }
 
     public override void StartTimer() {
+        bool wasPlaying = Running;
         base.StartTimer();
         // currentTime is set after base.StartTimer, so whatever the base sets it to is replaced
-        // with startTime.
-        currentTime = startTime;
+        // with startTime; a countdown that was already playing keeps its time.
+        if (!wasPlaying)
+            currentTime = startTime;
     }
 }

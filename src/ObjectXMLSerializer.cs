@@ -53,7 +53,7 @@ public static class ObjectXMLSerializer<T> where T : class
     {
         T objectResult = null;
 
-        using (FileStream fileStream = new FileStream(path, FileMode.OpenOrCreate))
+        using (FileStream fileStream = new FileStream(path, FileMode.Open))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Binder = new ObjectXMLSerializerNoTemplates.TypeBinder(typeof(T));
@@ -77,7 +77,7 @@ public static class ObjectXMLSerializer<T> where T : class
 
     private static void SaveToBinaryFormat(T serializableObject, string path)
     {
-        using (FileStream fileStream = new FileStream(path, FileMode.OpenOrCreate))
+        using (FileStream fileStream = new FileStream(path, FileMode.Create))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Serialize(fileStream, serializableObject);

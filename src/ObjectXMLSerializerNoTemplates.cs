@@ -58,7 +58,7 @@ public static class ObjectXMLSerializerNoTemplates
     {
         object objectResult = null;
 
-        using (FileStream fileStream = new FileStream(path, FileMode.OpenOrCreate))
+        using (FileStream fileStream = new FileStream(path, FileMode.Open))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Binder = new TypeBinder(currentType);
@@ -82,7 +82,7 @@ public static class ObjectXMLSerializerNoTemplates
 
     private static void SaveToBinaryFormat(Object serializableObject, string path)
     {
-        using (FileStream fileStream = new FileStream(path, FileMode.OpenOrCreate))
+        using (FileStream fileStream = new FileStream(path, FileMode.Create))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Serialize(fileStream, serializableObject);

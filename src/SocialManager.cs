@@ -12,13 +12,12 @@ public static class SocialManager {
 	public static string productImage = string.Empty;
 	
 	/// <summary>
-	/// The name and summary are put into the URL without escaping, so spaces or "&amp;" in them
-	/// break the query.
+	/// The name and summary are escaped, so spaces or "&amp;" in them keep the query whole.
 	/// </summary>
 	public static void ShareFacebook () {
 		// Html Web Player builds must be launched by a user-initiated event, such as a mouse click. We can't directly open a URL. 
 		// Instead we have to invoke some Javascript using ExternalEval to do window.open on the html page hosting the .unity3d content.
-		var url = string.Format("https://www.facebook.com/sharer/sharer.php?m2w&s=100&p[url]={0}&p[title]={1}&p[summary]={2}&p[images][0]={3}", fbproductWebPage, productName, productContent, productImage);
+		var url = string.Format("https://www.facebook.com/sharer/sharer.php?m2w&s=100&p[url]={0}&p[title]={1}&p[summary]={2}&p[images][0]={3}", fbproductWebPage, WWW.EscapeURL(productName), WWW.EscapeURL(productContent), productImage);
 		// Web player and NaCl builds open the link through page JavaScript; a quote in the URL
 		// would break the script string.
 		if (Application.platform == RuntimePlatform.WindowsWebPlayer || Application.platform == RuntimePlatform.OSXWebPlayer || Application.platform == RuntimePlatform.NaCl)
@@ -32,8 +31,8 @@ public static class SocialManager {
 	}
 	
 	public static void SharePinterest() {
-		// None of these values are escaped.
-		Application.OpenURL("http://pinterest.com/pin/create/button/?url="+productWebPage+"&description="+productName+"&media="+productImage);
+		// Only the description is escaped.
+		Application.OpenURL("http://pinterest.com/pin/create/button/?url="+productWebPage+"&description="+WWW.EscapeURL(productName)+"&media="+productImage);
 	}
 	
 	public static void ShareTwitter() {

@@ -46,10 +46,13 @@ public class Timer : TimerBase
 
     public override void StartTimer()
     {
+        bool wasPlaying = Running;
         base.StartTimer();
 
-        // Runs after base.StartTimer, so OnPlay listeners still see the old currentTime.
-        currentTime = startTime;
+        // Runs after base.StartTimer, so OnPlay listeners still see the old currentTime; a timer
+        // that was already playing keeps its time.
+        if (!wasPlaying)
+            currentTime = startTime;
     }
 
     public override void StopTimer()

@@ -195,8 +195,9 @@ public class UIWindow : MonoBehaviour {
     /// </summary>
     protected virtual void Start() {
 
-        // if we don't start visible we make sure we're hidden.
+        // if we don't start visible we make sure we're hidden, else we show.
         if (!startsVisible) target.SetActive(false);
+        else Show();
     }
 
     /// <summary>

@@ -203,7 +203,7 @@ public class GameJobTests : EngineTest
         ToLevels(false);
         var shared = Type("click UI/LevelSelector/Grid/01 - Level", "click UI/ImageDialog/Facebook", "click UI/ImageDialog/Twitter");
         Assert.Contains("OpenURL: https://www.facebook.com/sharer/sharer.php?m2w&s=100&p[url]=http://localhost/share/1.html&p[title]=Paintings"
-            + "&p[summary]=A quiet harbour at dawn.&p[images][0]=http://localhost/share/1.png", shared);
+            + "&p[summary]=A%20quiet%20harbour%20at%20dawn.&p[images][0]=http://localhost/share/1.png", shared);
         Assert.Contains("OpenURL: https://twitter.com/intent/tweet?original_referer=http://localhost/pc"
             + "&text=I%20brought%20a%20painting%20back%20to%20life%20with%20rhythm%21&url=http%3A%2F%2Flocalhost%2Fpc", shared);
         SocialManager.ShareGooglePlus();
