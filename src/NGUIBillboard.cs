@@ -99,15 +99,15 @@ public class NGUIBillboard : MonoBehaviour
 		}
 		else if (minimumDistance != 0f && maximumDistance != 0f)
 		{
-			float num = Vector3.Distance(mainCamera.transform.position, target.transform.position);
+			float distance = Vector3.Distance(mainCamera.transform.position, target.transform.position);
 			if (animateScale)
 			{
 				// The arguments are reversed, so the scale is 1 at minimumDistance and 0 at
 				// maximumDistance. Example: min 10, max 50, distance 30 gives 0.5.
-				float num2 = Mathf.InverseLerp(maximumDistance, minimumDistance, num);
-				base.transform.localScale = new Vector3(num2, num2, num2);
+				float scale = Mathf.InverseLerp(maximumDistance, minimumDistance, distance);
+				base.transform.localScale = new Vector3(scale, scale, scale);
 			}
-			OnVisibilityChange(num > minimumDistance && num < maximumDistance);
+			OnVisibilityChange(distance > minimumDistance && distance < maximumDistance);
 		}
 		else
 		{
@@ -121,10 +121,10 @@ public class NGUIBillboard : MonoBehaviour
 		{
 			return false;
 		}
-		Vector3 vector = mainCamera.WorldToScreenPoint(target.position);
+		Vector3 screenPosition = mainCamera.WorldToScreenPoint(target.position);
 		// A negative z means the target is behind the camera; its projected x and y would
 		// otherwise look valid.
-		if (vector.x > (float)mainCamera.pixelWidth || vector.x < 0f || vector.y > (float)mainCamera.pixelHeight || vector.y < 0f || vector.z < 0f)
+		if (screenPosition.x > mainCamera.pixelWidth || screenPosition.x < 0f || screenPosition.y > mainCamera.pixelHeight || screenPosition.y < 0f || screenPosition.z < 0f)
 		{
 			return false;
 		}
@@ -141,11 +141,10 @@ public class NGUIBillboard : MonoBehaviour
 		Ray ray = mainCamera.ScreenPointToRay(position);
 		// The ray stops at the target, so only colliders between the camera and the target count.
 		// The target's own collider may also be hit.
-		RaycastHit[] array = Physics.RaycastAll(mainCamera.ScreenPointToRay(position), Vector3.Distance(target.position, ray.origin), ~(int)ignoreLayers);
-		RaycastHit[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		RaycastHit[] hits = Physics.RaycastAll(mainCamera.ScreenPointToRay(position), Vector3.Distance(target.position, ray.origin), ~(int)ignoreLayers);
+		for (int i = 0; i < hits.Length; i++)
 		{
-			RaycastHit raycastHit = array2[i];
+			RaycastHit raycastHit = hits[i];
 			if (logRaycasts)
 			{
 				Debug.Log("NGUIBillboard hit: " + raycastHit.collider.name);
@@ -175,19 +174,17 @@ public class NGUIBillboard : MonoBehaviour
 
 	private void UpdateVisibility()
 	{
-		UIWidget[] array = widgets;
-		foreach (UIWidget uIWidget in array)
+		foreach (UIWidget widget in widgets)
 		{
 			// Children destroyed after Awake stay in the cached arrays, so they are skipped.
-			if (!(uIWidget == null))
+			if (widget != null)
 			{
-				uIWidget.enabled = visible;
+				widget.enabled = visible;
 			}
 		}
-		Collider[] array2 = colliders;
-		foreach (Collider collider in array2)
+		foreach (Collider collider in colliders)
 		{
-			if (!(collider == null))
+			if (collider != null)
 			{
 				collider.enabled = visible;
 			}
@@ -196,13 +193,13 @@ public class NGUIBillboard : MonoBehaviour
 
 	private void LateUpdate()
 	{
-		if (!(target == null))
+		if (target != null)
 		{
 			Vector3 position = mainCamera.WorldToScreenPoint(target.position);
 			if (uiCamera != null)
 			{
-				position.x = Mathf.Clamp01(position.x / (float)Screen.width);
-				position.y = Mathf.Clamp01(position.y / (float)Screen.height);
+				position.x = Mathf.Clamp01(position.x / Screen.width);
+				position.y = Mathf.Clamp01(position.y / Screen.height);
 				// Camera distance becomes z so nearer billboards sort in front.
 				depth = Vector3.Distance(mainCamera.transform.position, target.position);
 				position.z = depth;
@@ -219,8 +216,8 @@ public class NGUIBillboard : MonoBehaviour
 			}
 			else
 			{
-				position.x -= (float)Screen.width * 0.5f;
-				position.y -= (float)Screen.height * 0.5f;
+				position.x -= Screen.width * 0.5f;
+				position.y -= Screen.height * 0.5f;
 				base.transform.localPosition = NGUIMath.ApplyHalfPixelOffset(position, base.transform.localScale);
 			}
 			// The offset is applied in world space after all snapping, so it is not rounded.

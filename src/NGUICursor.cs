@@ -62,7 +62,7 @@ public class NGUICursor : MonoBehaviour
 	private void Update()
 	{
 		// A null atlas means no drag is in progress; once released, the cursor moves back on its own.
-		if (!(mSprite.atlas != null) || mReleased)
+		if (mSprite.atlas == null || mReleased)
 		{
 			return;
 		}
@@ -70,8 +70,8 @@ public class NGUICursor : MonoBehaviour
 		if (uiCamera != null)
 		{
 			// Normalised to 0..1 viewport space and clamped so the cursor stays on screen.
-			mousePosition.x = Mathf.Clamp01(mousePosition.x / (float)Screen.width);
-			mousePosition.y = Mathf.Clamp01(mousePosition.y / (float)Screen.height);
+			mousePosition.x = Mathf.Clamp01(mousePosition.x / Screen.width);
+			mousePosition.y = Mathf.Clamp01(mousePosition.y / Screen.height);
 			mTrans.position = uiCamera.ViewportToWorldPoint(mousePosition);
 			if (uiCamera.isOrthoGraphic)
 			{
@@ -80,8 +80,8 @@ public class NGUICursor : MonoBehaviour
 		}
 		else
 		{
-			mousePosition.x -= (float)Screen.width * 0.5f;
-			mousePosition.y -= (float)Screen.height * 0.5f;
+			mousePosition.x -= Screen.width * 0.5f;
+			mousePosition.y -= Screen.height * 0.5f;
 			mTrans.localPosition = NGUIMath.ApplyHalfPixelOffset(mousePosition, mTrans.localScale);
 		}
 		if (Input.GetMouseButtonUp(0) && mSprite.atlas != null)
@@ -92,18 +92,18 @@ public class NGUICursor : MonoBehaviour
 
 	private void Stop()
 	{
-		bool flag;
+		bool hit;
 		mReleased = true;
 		// -1 means "all layers", so the mask overload is skipped.
 		if (mInstance.mLayerMask != -1)
 		{
-			flag = Physics.Raycast(mInstance.mCamera.ScreenPointToRay(Input.mousePosition), out mInstance.mHit, float.PositiveInfinity, mInstance.mLayerMask);
+			hit = Physics.Raycast(mInstance.mCamera.ScreenPointToRay(Input.mousePosition), out mInstance.mHit, float.PositiveInfinity, mInstance.mLayerMask);
 		}
 		else
 		{
-			flag = Physics.Raycast(mInstance.mCamera.ScreenPointToRay(Input.mousePosition), out mInstance.mHit, float.PositiveInfinity);
+			hit = Physics.Raycast(mInstance.mCamera.ScreenPointToRay(Input.mousePosition), out mInstance.mHit, float.PositiveInfinity);
 		}
-		if (flag)
+		if (hit)
 		{
 			// RequireReceiver logs an error when the drag target has no OnCursorHit or
 			// OnCursorNoHit handler.
@@ -176,7 +176,7 @@ public class NGUICursor : MonoBehaviour
 	{
 		mInstance.mTarget = target;
 		// Uses the target's own sprite, or else the first one among its children.
-		mInstance.mTargetSprite = ((!(target.GetComponent<UISprite>() == null)) ? target.GetComponent<UISprite>() : target.GetComponentInChildren<UISprite>());
+		mInstance.mTargetSprite = ((target.GetComponent<UISprite>() != null) ? target.GetComponent<UISprite>() : target.GetComponentInChildren<UISprite>());
 		mInstance.mTargetStartPosition = mInstance.mTarget.transform.position;
 		mInstance.mHideTargetSprite = hideTargetSprite;
 		mInstance.mAnimTime = animTime;
@@ -198,10 +198,10 @@ public class NGUICursor : MonoBehaviour
 	{
 		// Also turns off the target's collider while hidden, so raycasts pass through to what lies
 		// beneath.
-		if (mInstance.mHideTargetSprite && (bool)mInstance.mTarget)
+		if (mInstance.mHideTargetSprite && mInstance.mTarget)
 		{
 			mInstance.mTargetSprite.enabled = enabled;
-			if ((bool)mInstance.mTarget.collider)
+			if (mInstance.mTarget.collider)
 			{
 				mInstance.mTarget.collider.enabled = enabled;
 			}

@@ -128,7 +128,7 @@ public class ScreenJoystickUI : MonoBehaviour
 		Vector2 dragPos = UICamera.currentTouch.pos - screenCenter;
         // Converts screen pixels to UI units; with manualHeight 720 on a 1440-pixel screen, 100
         // pixels become 50 units.
-        dragPos *= (float)uiRoot.manualHeight / (float)Screen.height;
+        dragPos *= (float)uiRoot.manualHeight / Screen.height;
         
 		distance = dragPos.magnitude;
 		// Clamps to the circle: at distance 2R the vector is scaled by 0.5.
@@ -136,8 +136,8 @@ public class ScreenJoystickUI : MonoBehaviour
 			dragPos = Vector2.Lerp(Vector2.zero, dragPos, maxRadius / distance);
         
         // Normalized to -1 to 1 per axis, measured against maxRadius.
-        device.GetDevicePin("X").Value = dragPos.x / (float)maxRadius;
-        device.GetDevicePin("Y").Value = dragPos.y / (float)maxRadius;
+        device.GetDevicePin("X").Value = dragPos.x / maxRadius;
+        device.GetDevicePin("Y").Value = dragPos.y / maxRadius;
 
         draggable.transform.localPosition = dragPos;
     }

@@ -35,30 +35,30 @@ public class StretchCollider : Stretch
 		Vector3 size = boxCollider.size;
 		// Aspect ratio; non-pixel-perfect roots keep a fixed height in virtual units, so the width
 		// follows the aspect ratio.
-		float num = (float)Screen.width / (float)Screen.height;
+		float aspectRatio = (float)Screen.width / Screen.height;
 		if (style == Style.Both || style == Style.Horizontal)
 		{
 			if (uiRoot.scalingStyle == UIRoot.Scaling.PixelPerfect)
 			{
 				// Example: an adjustment of 1, a width of 1024, a relative size of 0.5 and an
 				// offset of 10 give 522.
-				size.x = Mathf.RoundToInt(uiRoot.pixelSizeAdjustment * (float)Screen.width * relativeSize.x + offsetSize.x);
+				size.x = Mathf.RoundToInt(uiRoot.pixelSizeAdjustment * Screen.width * relativeSize.x + offsetSize.x);
 			}
 			else
 			{
-				size.x = Mathf.RoundToInt(num * (float)uiRoot.activeHeight * relativeSize.x + offsetSize.x);
+				size.x = Mathf.RoundToInt(aspectRatio * uiRoot.activeHeight * relativeSize.x + offsetSize.x);
 			}
 		}
 		if (style == Style.Both || style == Style.Vertical)
 		{
 			if (uiRoot.scalingStyle == UIRoot.Scaling.PixelPerfect)
 			{
-				size.y = Mathf.RoundToInt(uiRoot.pixelSizeAdjustment * (float)Screen.height * relativeSize.y + offsetSize.y);
+				size.y = Mathf.RoundToInt(uiRoot.pixelSizeAdjustment * Screen.height * relativeSize.y + offsetSize.y);
 			}
 			else
 			{
 				// Height needs no aspect ratio because activeHeight is already vertical.
-				size.y = Mathf.RoundToInt((float)uiRoot.activeHeight * relativeSize.y + offsetSize.y);
+				size.y = Mathf.RoundToInt(uiRoot.activeHeight * relativeSize.y + offsetSize.y);
 			}
 		}
 		boxCollider.size = size;

@@ -32,10 +32,10 @@ public class StretchLabelLineWidth : Stretch
 			break;
 		case Style.Horizontal:
 		{
-			float num = (float)Screen.width / (float)Screen.height;
+			float aspectRatio = (float)Screen.width / Screen.height;
 			// Uses the aspect ratio times activeHeight whatever the scaling style. Example: 16:9
 			// at height 720 with a relative size of 1 gives 1280.
-			label.width = Mathf.RoundToInt(num * uiRoot.activeHeight * relativeSize + offsetSize);
+			label.width = Mathf.RoundToInt(aspectRatio * uiRoot.activeHeight * relativeSize + offsetSize);
 			break;
 		}
 		}

@@ -28,21 +28,19 @@ public static class UILabelExtensions
 		// Resets the scale to the font's natural size first, so repeated calls start from the same
 		// point.
 		label.MakePixelPerfect();
-		string[] array = text.Split(' ');
-		string[] array2 = array;
-		foreach (string text2 in array2)
+		foreach (string word in text.Split(' '))
 		{
-			Vector2 printedSize = label.bitmapFont.CalculatePrintedSize(text2, label.fontSize, label.supportEncoding, label.symbolStyle);
+			Vector2 printedSize = label.bitmapFont.CalculatePrintedSize(word, label.fontSize, label.supportEncoding, label.symbolStyle);
 			// The printed size is in font units, so it is multiplied by the x scale to compare
 			// with the width.
 			printedSize *= label.transform.localScale.x;
-			while (printedSize.x >= (float)label.width)
+			while (printedSize.x >= label.width)
 			{
 				// Example: a scale of 20 for a word 1.2 times too wide steps to 19.5, 19, and on
 				// down. If the scale reaches zero or below the loop can only end once the size
 				// drops under the width.
 				label.transform.localScale = new Vector3(label.transform.localScale.x - 0.5f, label.transform.localScale.y - 0.5f, label.transform.localScale.z);
-				printedSize = label.bitmapFont.CalculatePrintedSize(text2, label.fontSize, label.supportEncoding, label.symbolStyle);
+				printedSize = label.bitmapFont.CalculatePrintedSize(word, label.fontSize, label.supportEncoding, label.symbolStyle);
 				printedSize *= label.transform.localScale.x;
 			}
 		}
