@@ -78,11 +78,11 @@ public class AppLogic : MonoBehaviour
     public void ShareFacebook()
     {
         // The share id is (stage*7+1)*(level+1). For example, stage 1 level 2 gives 8*3 = 24.
-        SocialManager.fbproductWebPage = string.Format((string)LocaleManager.GetText("social_fbHtmlUrlBase"), 
+        SocialManager.fbproductWebPage = string.Format(LocaleManager.GetText("social_fbHtmlUrlBase"), 
             (Game.CurrentStage.Index * 7 + 1) * (Game.CurrentLevel.Index+1));
-        SocialManager.productImage = string.Format((string)LocaleManager.GetText("social_productImageUrlBase"), 
+        SocialManager.productImage = string.Format(LocaleManager.GetText("social_productImageUrlBase"), 
             (Game.CurrentStage.Index * 7 + 1) * (Game.CurrentLevel.Index+1));
-        SocialManager.productContent = (string)LocaleManager.GetText(string.Format("images_{0}_{1}", Game.CurrentStage.Index, Game.CurrentLevel.Index));
+        SocialManager.productContent = LocaleManager.GetText(string.Format("images_{0}_{1}", Game.CurrentStage.Index, Game.CurrentLevel.Index));
         SocialManager.ShareFacebook();
     }
 
@@ -93,21 +93,21 @@ public class AppLogic : MonoBehaviour
 
     private void InitSocial()
     {
-        SocialManager.productName = (string)LocaleManager.GetText("social_productName");
-        SocialManager.productContent = (string)LocaleManager.GetText("social_productContent");
-        SocialManager.twitterProductContent = (string)LocaleManager.GetText("social_twitterProductContent");
+        SocialManager.productName = LocaleManager.GetText("social_productName");
+        SocialManager.productContent = LocaleManager.GetText("social_productContent");
+        SocialManager.twitterProductContent = LocaleManager.GetText("social_twitterProductContent");
         
         if(Application.platform == RuntimePlatform.Android)
         {
-            SocialManager.productWebPage = (string)LocaleManager.GetText("social_android_productpage");
+            SocialManager.productWebPage = LocaleManager.GetText("social_android_productpage");
         }
         else if(Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            SocialManager.productWebPage = (string)LocaleManager.GetText("social_ios_productpage");
+            SocialManager.productWebPage = LocaleManager.GetText("social_ios_productpage");
         }
         else
         {
-            SocialManager.productWebPage = (string)LocaleManager.GetText("social_pc_productpage");
+            SocialManager.productWebPage = LocaleManager.GetText("social_pc_productpage");
         }
     }
 }

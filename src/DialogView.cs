@@ -34,7 +34,7 @@ public class DialogView : UIAnimatedWindow {
 		closeButton.alpha = closeEnabled ? 1 : 0;
 		SelectedImage = -1;
 		label.gameObject.SetActive(true);
-		label.text = (string) LocaleManager.GetText(id);
+		label.text = LocaleManager.GetText(id);
 		
 		Show();
 	}

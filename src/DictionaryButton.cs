@@ -4,9 +4,9 @@ public class DictionaryButton : MonoBehaviour {
 	private void OnClick() {
 		var url = string.Empty;
 #if UNITY_ANDROID
-		url = (string) Config.Var("dictionaryAndroid");
+		url = Config.Var("dictionaryAndroid");
 #else
-		url = (string) Config.Var("dictionaryIOS");
+		url = Config.Var("dictionaryIOS");
 #endif
 		Application.OpenURL(url);
 	}

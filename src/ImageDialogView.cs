@@ -66,7 +66,7 @@ public class ImageDialogView : UIAnimatedWindow {
 	}
 	
 	public void Show(string id, Texture2D tex, bool showBack = false, bool showPlay = false) {
-        label.text = "\"" + (string) LocaleManager.GetText(id) + "\"";
+        label.text = "\"" + LocaleManager.GetText(id) + "\"";
         // The 36 is padding the background adds around the wrapped text.
         labelBg.height = label.height + 36;
 		texture.mainTexture = tex;

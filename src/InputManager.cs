@@ -144,7 +144,7 @@ public class InputManager : MonoBehaviour
     
     public void Load(byte[] bytes)
     {
-        Load((Stream)new MemoryStream(bytes));
+        Load(new MemoryStream(bytes));
     }
     
     /// <summary>Loads the default input config in Resources (resources/xml/input.xml).</summary>
