@@ -202,13 +202,13 @@ public class Clock : MonoBehaviour {
         second = second + 1 < 60 ? second + 1 : 0;
         // This value is fractional hours: at 3:30 it is 3.5, giving hourRotation 105 degrees; at
         // 13:00 it is 390, a full turn past 30.
-        float secondOnDecimalDevidedBy60 = hour + minute / 60f;
+        float fractionalHour = hour + minute / 60f;
 
         // Six degrees for each second or minute: 60 * 6 = 360 for a full turn.
         secondRotation = (second * 6); ;
         minuteRotation = (minute * 6); ;
 
-        hourRotation = secondOnDecimalDevidedBy60 * 30;
+        hourRotation = fractionalHour * 30;
         CheckActions();
     }
 

@@ -25,15 +25,15 @@ public class NGUIDigitalClock : MonoBehaviour
     {
         // Each value below 10 gets one leading zero, so 7 shows as "07"; values of 100 or more are
         // left as they are and are not cut short.
-        string sh = clock.Hour < 10 ? "0" + clock.Hour : clock.Hour.ToString();
-        string sm = clock.Minute < 10 ? "0" + clock.Minute : clock.Minute.ToString();
-        string ss = clock.Second < 10 ? "0" + clock.Second : clock.Second.ToString();
+        string hourText = clock.Hour < 10 ? "0" + clock.Hour : clock.Hour.ToString();
+        string minuteText = clock.Minute < 10 ? "0" + clock.Minute : clock.Minute.ToString();
+        string secondText = clock.Second < 10 ? "0" + clock.Second : clock.Second.ToString();
 
         if (hourLabel)
-            hourLabel.text = sh;
+            hourLabel.text = hourText;
         if (minuteLabel)
-            minuteLabel.text = sm;
+            minuteLabel.text = minuteText;
         if (secondLabel)
-            secondLabel.text = ss;
+            secondLabel.text = secondText;
     }
 }

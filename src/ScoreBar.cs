@@ -16,9 +16,9 @@ public class ScoreBar : MonoBehaviour
     public void Reset()
     {
         filledSprite.fillAmount = 0f;
-        foreach(var l in stars)
+        foreach(var star in stars)
         {
-            l.Lock();
+            star.Lock();
         }
     }
 

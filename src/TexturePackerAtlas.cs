@@ -50,31 +50,31 @@ public class TexturePackerAtlas {
     /// </summary>
     /// <returns>returns the asbolute or relative path to the source texture file</returns>
     public string GetSourcePath(bool relative = false) {
-        string a = sourcePath;
+        string path = sourcePath;
         // Paths without "Assets" pass through unchanged except for the trailing slash.
-        if (a.IndexOf("Assets") != -1) {
+        if (path.IndexOf("Assets") != -1) {
             
             // For "C:/Proj/Assets/Art", i points just past "Assets", so Substring(i) is "/Art" and
             // the absolute result becomes dataPath + "//Art/".
-            int i = a.IndexOf("Assets") + "Assets".Length;
+            int i = path.IndexOf("Assets") + "Assets".Length;
             
-            if(i <= a.Length){
+            if(i <= path.Length){
 
                 // should we return the absolute path? or the relative path?
                 if (relative) {
                     // The relative form keeps everything from "Assets" on, for example
                     // "Assets/Art", which becomes "Assets/Art/".
-                    a = a.Substring(a.IndexOf("Assets"));
+                    path = path.Substring(path.IndexOf("Assets"));
                 }else{
-                    a = Application.dataPath +"/"+ a.Substring(i);
+                    path = Application.dataPath +"/"+ path.Substring(i);
                 }
 
             }
         }
-        // An empty sourcePath makes a[a.Length-1] throw; any non-empty path ends with exactly one
+        // An empty sourcePath makes path[path.Length-1] throw; any non-empty path ends with exactly one
         // added slash.
-        if (a[a.Length-1].CompareTo('/') != 0) a += "/";
-        return a;
+        if (path[path.Length-1].CompareTo('/') != 0) path += "/";
+        return path;
     }
 
     /// <summary>
@@ -82,30 +82,30 @@ public class TexturePackerAtlas {
     /// </summary>
     /// <returns></returns>
     public string GetDestPath(bool relative = false) {
-        string a = destPath;
-        if (a.IndexOf("Assets") != -1) {
+        string path = destPath;
+        if (path.IndexOf("Assets") != -1) {
 
             // Same rule as GetSourcePath: the part after the first "Assets" is appended to
             // dataPath.
-            int i = a.IndexOf("Assets") + "Assets".Length;
+            int i = path.IndexOf("Assets") + "Assets".Length;
 
-            if (i <= a.Length) {
+            if (i <= path.Length) {
 
                 // should we return the absolute path? or the relative path?
                 if (relative)
                 {
-                    a = a.Substring(a.IndexOf("Assets"));
+                    path = path.Substring(path.IndexOf("Assets"));
                 }
                 else
                 {
-                    a = Application.dataPath + "/" + a.Substring(i);
+                    path = Application.dataPath + "/" + path.Substring(i);
                 }
 
             }
         }
         // An empty destPath throws here as well.
-        if (a[a.Length - 1].CompareTo('/') != 0) a += "/";
-        return a;
+        if (path[path.Length - 1].CompareTo('/') != 0) path += "/";
+        return path;
     }
 
     /// <summary>

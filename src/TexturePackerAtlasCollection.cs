@@ -17,9 +17,9 @@ public class TexturePackerAtlasCollection : ScriptableObject {
     /// <summary>
     /// add an atlas.
     /// </summary>
-    /// <param name="a"></param>
-    public void AddAtlas(TexturePackerAtlas a) {
-        items.Add(a);
+    /// <param name="atlas"></param>
+    public void AddAtlas(TexturePackerAtlas atlas) {
+        items.Add(atlas);
     }
 
     /// <summary>
@@ -34,9 +34,9 @@ public class TexturePackerAtlasCollection : ScriptableObject {
     /// <summary>
     /// remove an atlas
     /// </summary>
-    /// <param name="a"></param>
-    public void RemoveAtlas(TexturePackerAtlas a) {
-        items.Remove(a);
+    /// <param name="atlas"></param>
+    public void RemoveAtlas(TexturePackerAtlas atlas) {
+        items.Remove(atlas);
     }
 
     /// <summary>
