@@ -55,9 +55,9 @@ public class UIGame : MonoBehaviour
         loading = true;
         backButton.Hide();
 
-        // With three earned points the level is shown first as a painting; play only starts once
+        // With full points (three stars) the level is shown first as a painting; play only starts once
         // Play is clicked in the image dialog.
-        if(AppLogic.Instance.Game.CurrentLevel.EarnedPoints == 3)
+        if(AppLogic.Instance.Game.CurrentLevel.EarnedPoints == AppLogic.Instance.Game.MaxPointsPerLevel)
         {
             loading = false;
             // Button handlers are hooked up only once the dialog has shown, and they unhook
