@@ -47,7 +47,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C1_TimerTicksPausesResumesAndCompletesOnItsRepeatCount()
+    public void TimerTicksPausesResumesAndCompletesOnItsRepeatCount()
     {
         var t = Add<Timer>();
         var log = new List<string>();
@@ -87,7 +87,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C2_CountdownCountsDownToItsEndTimeAndCompletes()
+    public void CountdownCountsDownToItsEndTimeAndCompletes()
     {
         var c = Add<Countdown>();
         c.startTime = 3; c.endTime = 0.5f;
@@ -103,7 +103,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C3_ClockRunsTurnsItsHandsAndFiresThenDropsItsActions()
+    public void ClockRunsTurnsItsHandsAndFiresThenDropsItsActions()
     {
         var c = Add<Clock>();
         var fired = new List<string>();
@@ -150,7 +150,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C4_AnalogueAndDigitalClocksShowTheirClock()
+    public void AnalogueAndDigitalClocksShowTheirClock()
     {
         var go = new GameObject("clock");
         go.SetActive(false);
@@ -171,7 +171,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C5_NGUITimerAndNGUICountdownWriteTheirTimeOnTheirLabel()
+    public void NGUITimerAndNGUICountdownWriteTheirTimeOnTheirLabel()
     {
         var timer = Add<Timer>();
         var countdown = Add<Countdown>();
@@ -196,7 +196,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C6_TypeWritterTypesACharacterATickAndReportsCompletion()
+    public void TypeWritterTypesACharacterATickAndReportsCompletion()
     {
         var w = Add<TypeWritter>();
         var texts = new List<string>();
@@ -211,7 +211,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C7_GameObjectPoolParentsResetsAndRecyclesItsCopies()
+    public void GameObjectPoolParentsResetsAndRecyclesItsCopies()
     {
         var parent = new GameObject("parent");
         parent.layer = 5;
@@ -250,7 +250,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C10_ObjectXMLSerializerSavesADocumentAndLoadsItFromAStream()
+    public void ObjectXMLSerializerSavesADocumentAndLoadsItFromAStream()
     {
         var path = Path.GetTempFileName();
         ObjectXMLSerializer<Sample>.Save(new Sample { name = "n", values = new[] { 1, 2 } }, path, ObjectXMLSerializer<Sample>.SerializedFormat.Document);
@@ -281,7 +281,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C11_DownloadsHandOnADocumentFromALoopbackUrlAndATextureFromAFile()
+    public void DownloadsHandOnADocumentFromALoopbackUrlAndATextureFromAFile()
     {
         var server = new TcpListener(IPAddress.Loopback, 0);
         server.Start();
@@ -332,7 +332,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C12_RangeMapsLimitsAndLoopsValuesWithInertia()
+    public void RangeMapsLimitsAndLoopsValuesWithInertia()
     {
         var r = new Range(0, 10);
         Assert.Equal((2.5f, 0.5f), (r.Lerp(0.25f), r.InverseLerp(5)));
@@ -358,14 +358,14 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C13_PluralFormatProviderPicksTheSingularOnlyForOne()
+    public void PluralFormatProviderPicksTheSingularOnlyForOne()
     {
         Assert.Equal("1 star, 2 stars, 0 stars", string.Format(new PluralFormatProvider(), "{0:star;stars}, {1:star;stars}, {2:star;stars}", 1, 2, 0));
         Assert.Equal("Ann 7: 2 stars", string.Format(new PluralFormatProvider(), "{0} {1}: {2:star;stars}", "Ann", 7, 2));
     }
 
     [Fact]
-    public void C15_ShowableFadesInAndOutAndSwitchesItsCollider()
+    public void ShowableFadesInAndOutAndSwitchesItsCollider()
     {
         var s = Add<Showable>();
         var c = s.gameObject.AddComponent<BoxCollider>();
@@ -394,7 +394,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C16_NGUIBillboardShowsOverItsTargetAndHidesWhenItLeavesTheScreen()
+    public void NGUIBillboardShowsOverItsTargetAndHidesWhenItLeavesTheScreen()
     {
         var b = Billboard();
         bool? seen = null;
@@ -452,7 +452,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C17_NGUICursorDragsASpriteCopyAndReportsADropOnACollider()
+    public void NGUICursorDragsASpriteCopyAndReportsADropOnACollider()
     {
         var (s, cursor) = Draggable();
         Add<BoxCollider>("slot").transform.position = new Vector3(0, 0, 10);
@@ -483,7 +483,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C18_NGUIEventProxyForwardsWhatItIsSetToAndRaisesItsEvents()
+    public void NGUIEventProxyForwardsWhatItIsSetToAndRaisesItsEvents()
     {
         var p = Add<NGUIEventProxy>();
         p.gameObject.AddComponent<BoxCollider>();
@@ -499,7 +499,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C19_MovieClipAnimationPropertyAndPixelPerfectCorrectionDriveTheirWidgets()
+    public void MovieClipAnimationPropertyAndPixelPerfectCorrectionDriveTheirWidgets()
     {
         var go = new GameObject("clip");
         go.SetActive(false);
@@ -523,7 +523,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C20_StretchColliderAndStretchLabelLineWidthFitTheScreen()
+    public void StretchColliderAndStretchLabelLineWidthFitTheScreen()
     {
         var root = Add<UIRoot>("root");
         var go = new GameObject("stretch");
@@ -542,7 +542,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C21_ALabelShrinksToFitItsLongestWordAndAnAtlasFindsItsSprites()
+    public void ALabelShrinksToFitItsLongestWordAndAnAtlasFindsItsSprites()
     {
         var l = Add<UILabel>();
         l.bitmapFont = Add<UIFont>();
@@ -558,7 +558,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C22_ActivateOnAwakeSetsItsTargetsActiveStateOnAwake()
+    public void ActivateOnAwakeSetsItsTargetsActiveStateOnAwake()
     {
         var a = new GameObject("a");
         a.SetActive(false);
@@ -570,7 +570,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C23_LevelLoaderReportsInitProgressAndCompletionOnce()
+    public void LevelLoaderReportsInitProgressAndCompletionOnce()
     {
         var l = LevelLoader.Instance;
         var log = new List<string>();
@@ -587,7 +587,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C24_TexturePackerAtlasPathsAndNamesAndTheCollectionCleanUp()
+    public void TexturePackerAtlasPathsAndNamesAndTheCollectionCleanUp()
     {
         var a = new TexturePackerAtlas { name = "ui", sourcePath = "/p/Assets/Art", destPath = "Assets/Out/" };
         Assert.Equal(("Assets/Art/", Application.dataPath + "//Art/", "Assets/Out/"), (a.GetSourcePath(true), a.GetSourcePath(), a.GetDestPath(true)));
@@ -602,7 +602,7 @@ public class ComponentTests : EngineTest
     }
 
     [Fact]
-    public void C25_AnEffectControllerTweensItsSettingAndReportsWhereItRuns()
+    public void AnEffectControllerTweensItsSettingAndReportsWhereItRuns()
     {
         var bloom = Add<Bloom>();
         var c = Add<BloomEffectController>();

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game's jobs (G1-G9) on the scene that the start builds, driven by the player's typed commands.
+/// The game's jobs on the scene that the start builds, driven by the player's typed commands.
 /// </summary>
 public class GameJobTests : EngineTest
 {
@@ -74,7 +74,7 @@ public class GameJobTests : EngineTest
     }
 
     [Fact]
-    public void G1_StartUpLoadsConfigTextsAndPointsThenShowsTheIntro()
+    public void StartUpLoadsConfigTextsAndPointsThenShowsTheIntro()
     {
         Start(1);
         Assert.True(InterfaceManager.Instance.enabled);
@@ -85,7 +85,7 @@ public class GameJobTests : EngineTest
     }
 
     [Fact]
-    public void G2_NavigateStagesLevelsLocksAndEscape()
+    public void NavigateStagesLevelsLocksAndEscape()
     {
         Start();
         Type("click UI/Intro/Play");
@@ -107,7 +107,7 @@ public class GameJobTests : EngineTest
     }
 
     [Fact]
-    public void G3_PlayALevelSavesItsStarsShowsThePaintingAndUnlocksTheNext()
+    public void PlayALevelSavesItsStarsShowsThePaintingAndUnlocksTheNext()
     {
         Start();
         ToLevels();
@@ -164,7 +164,7 @@ public class GameJobTests : EngineTest
     }
 
     [Fact]
-    public void G4_AThreeStarLevelOpensOnItsPaintingWithPlayAndBack()
+    public void AThreeStarLevelOpensOnItsPaintingWithPlayAndBack()
     {
         Start(3);
         ToLevels(false);
@@ -179,7 +179,7 @@ public class GameJobTests : EngineTest
     }
 
     [Fact]
-    public void G5_PauseFreezesTimeAndItsMenuGoesBackOrExits()
+    public void PauseFreezesTimeAndItsMenuGoesBackOrExits()
     {
         Start();
         ToLevels();
@@ -197,7 +197,7 @@ public class GameJobTests : EngineTest
     }
 
     [Fact]
-    public void G6_ThePaintingSharesOnFacebookAndTwitter()
+    public void ThePaintingSharesOnFacebookAndTwitter()
     {
         Start(3);
         ToLevels(false);
@@ -213,14 +213,14 @@ public class GameJobTests : EngineTest
     }
 
     [Fact]
-    public void G7_TheDictionaryButtonOpensTheConfiguredUrl()
+    public void TheDictionaryButtonOpensTheConfiguredUrl()
     {
         Start();
         Assert.Contains("OpenURL: http://localhost/dictionary/ios", Type("click UI/Intro/Dictionary"));
     }
 
     [Fact]
-    public void G8_CtrlREraseProgressButRAloneDoesNot()
+    public void CtrlREraseProgressButRAloneDoesNot()
     {
         Start(3);
         Type("key R");
@@ -230,7 +230,7 @@ public class GameJobTests : EngineTest
     }
 
     [Fact]
-    public void G9_TheHelpButtonShowsTheHelpText()
+    public void TheHelpButtonShowsTheHelpText()
     {
         Start();
         Type("click UI/Intro/Play", "click UI/Dialog/Close");

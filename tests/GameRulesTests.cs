@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game's model on the scene the start builds: sequences and their player (C26), stage and
-/// level rules (C27), and the rules a played level rests on (G3).
+/// The game's model on the scene the start builds: sequences and their player, stage and level
+/// rules, and the rules a played level rests on.
 /// </summary>
 public class GameRulesTests : EngineTest
 {
@@ -39,7 +39,7 @@ public class GameRulesTests : EngineTest
     }
 
     [Fact]
-    public void C26_SequenceXmlRoundTripsAndPlayerHighlightsEachNoteInTime()
+    public void SequenceXmlRoundTripsAndPlayerHighlightsEachNoteInTime()
     {
         var sequence = new InstrumentSequence();
         sequence.AddNote(new InstrumentNote { AreaId = "left", Mode = InstrumentArea.HitMode.Tap, Time = 1 });
@@ -73,7 +73,7 @@ public class GameRulesTests : EngineTest
     }
 
     [Fact]
-    public void C27_GameWidePointsUnlockAndNextFirstLastAndPointsSavedPerStage()
+    public void GameWidePointsUnlockAndNextFirstLastAndPointsSavedPerStage()
     {
         Build();
         TakTakStage s0 = game.GetStage(0), s1 = game.GetStage(1);
@@ -104,7 +104,7 @@ public class GameRulesTests : EngineTest
     }
 
     [Fact]
-    public void G3_HitsScoreInOrderAfterPlaybackAndTheBetterStarsAreKept()
+    public void HitsScoreInOrderAfterPlaybackAndTheBetterStarsAreKept()
     {
         Build();
         var level = game.GetStage(0).GetLevel(0);

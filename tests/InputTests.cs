@@ -60,7 +60,7 @@ public class InputTests : EngineTest
     }
 
     [Fact]
-    public void C8_DefaultConfigTurnsKeysIntoEventsAndAxes()
+    public void DefaultConfigTurnsKeysIntoEventsAndAxes()
     {
         var input = Manager();
         input.LoadFromResources();
@@ -75,7 +75,7 @@ public class InputTests : EngineTest
     }
 
     [Fact]
-    public void C9_DraggedJoystickMovesTheDefaultAxesAndReleaseStopsThem()
+    public void DraggedJoystickMovesTheDefaultAxesAndReleaseStopsThem()
     {
         var input = Manager();
         input.LoadFromResources();

@@ -24,7 +24,7 @@ public class WindowTests : EngineTest
     }
 
     [Fact]
-    public void C14_AWindowGroupAnimatesItsWindowsInAndOut()
+    public void AWindowGroupAnimatesItsWindowsInAndOut()
     {
         var a = Window("a");
         var b = Window("b");
